@@ -37,7 +37,7 @@ public class Game_Manager : MonoBehaviour {
 
 			   casaAInstanciar = casas [Random.Range (0, casas.Length)].gameObject;
 
-		casaAInstanciarSprite = gameObject.GetComponentInChildren<SpriteRenderer>();
+		casaAInstanciarSprite = casaAInstanciar.GetComponentInChildren<SpriteRenderer>();
 
 			bonusAInstanciar = bonus [Random.Range (0, bonus.Length)].gameObject;
 	
