@@ -132,8 +132,10 @@ public class Juego {
 		Abrir (jugar: false);
 		Jugar ("click 10 10");
 		Jugar ("click 400 240");
+		Jugar ("wait 1");
 		Assert.Empty (Con<Regalo> ());
 		Hasta (8, "click 400 400");
+		Jugar ("wait 1");
 		GameObject regalo = Con<Regalo> ().Single ();
 		Assert.Equal ("Mano", regalo.transform.parent.gameObject.name);
 		Jugar ("wait 1");
@@ -170,7 +172,7 @@ public class Juego {
 		Assert.EndsWith ("puntos=10 vidas=3 fin=False jugador=Normal", Jugar ("wait 60").Split (" x=")[0]);
 		Assert.EndsWith ("gui=10", Jugar ("wait 1"));
 		Assert.Equal ("Untagged", chimenea.tag);
-		Assert.NotNull (GameObject.Find ("Puntos"));
+		Assert.Equal (new Vector3 (0, 1), GameObject.Find ("Puntos").transform.localPosition);
 		Assert.Contains ("vidas=3 ", Hasta (7, "wait 1"));
 	}
 
@@ -207,6 +209,7 @@ public class Juego {
 		Assert.Contains ("jugador=Bonus", Jugar ("wait 250"));
 		Jugar ("click 400 240");
 		Assert.Contains ("puntos=20 ", Jugar ("wait 60"));
+		Assert.Equal (new Vector3 (0, 1), GameObject.Find ("PuntosDobles").transform.localPosition);
 		Assert.Contains ("jugador=Bonus", Jugar ("wait 410"));
 		Assert.Contains ("jugador=Normal", Jugar ("wait 30"));
 	}
@@ -221,6 +224,7 @@ public class Juego {
 		Jugar ("wait 50");
 		Assert.InRange (X - x, 6.9f * Jugador.GetComponent<Player> ().velocidad, 7.1f * Jugador.GetComponent<Player> ().velocidad);
 		Assert.Contains ("puntos=10 vidas=2 ", Jugar ("wait 1"));
+		Assert.Equal (new Vector3 (0, 1), GameObject.Find ("Puntos").transform.localPosition);
 		Assert.Contains ("vidas=2 fin=False jugador=Normal", Jugar ("wait 350"));
 		Assert.True (Control.puntos > 50);
 	}

@@ -56,6 +56,8 @@ public class GameManager : MonoBehaviour {
 		else if (jugador.position.x > transform.position.x && Toca == true && casaAInstanciar.tag != "Monumento" && transform.tag == "Monumento") 
 				{
 
+						Instantiate (casaAInstanciar, new Vector3 (transform.position.x + (Screen.width / pantallaDividida) * 2, 0, 0), Quaternion.identity);
+						Destroy (gameObject, 18);
 						Toca = false;
 						tiposDeInstancia = TiposDeInstancia.MonumentoInstanciaCasa;
 				}

@@ -16,6 +16,7 @@ public class LanzarRegalo : MonoBehaviour {
 	static int numAnimatorState = Animator.StringToHash ("Base Layer.PosRepartir");
 	
 	GameObject regalo;
+	bool clic;
 	
 	void Start () 
 	{
@@ -27,12 +28,17 @@ public class LanzarRegalo : MonoBehaviour {
 	private void Update()
 	{
 		ReducirEscala();
+		if (Input.GetMouseButtonDown(0) && Time.timeScale > 0 && GameObject.Find ("GAME_MANAGER").GetComponent<Game_Manager_Control>().estadoDeLaPartida == Game_Manager_Control.EstadoDeLaPartida.Jugando) 
+		{
+			clic = true;
+		}
 	}
 	
 	private void FixedUpdate ()
 	{
-		if (Input.GetMouseButtonDown(0) && GameObject.Find ("GAME_MANAGER").GetComponent<Game_Manager_Control>().estadoDeLaPartida == Game_Manager_Control.EstadoDeLaPartida.Jugando) 
+		if (clic) 
 		{
+			clic = false;
 			ResetPos();
 			animator.SetBool("Lanzar", true);
 			regalo = Instantiate (prefabRegalo, manoPapaNoel.position, Quaternion.identity)as GameObject;

@@ -8,7 +8,7 @@ public class Player : MonoBehaviour {
 	
 	public float velocidad = 2f;
 	public float axisHorizontal = 0;
-	public float multiplicadorDeVelocidad = 0.0001f;
+	public float multiplicadorDeVelocidad = 1.0001f;
 	AnimatorStateInfo stateInfo;
 	int alturaID;
 	bool casaPasada;
@@ -184,7 +184,7 @@ bool ejecutado  = false;
 				other.tag = "Untagged";
 				GameObject puntos = Instantiate(puntosSprite, other.transform.position, Quaternion.identity) as GameObject;
                 puntos.transform.parent = other.transform;
-				puntos.transform.position = new Vector3 (0, 1, 0);
+				puntos.transform.localPosition = new Vector3 (0, 1, 0);
 				Destroy (puntos, 0.99f);
 				
 				GameObject.Find ("GAME_MANAGER").GetComponent<Game_Manager_Control>().puntos = GameObject.Find ("GAME_MANAGER").GetComponent<Game_Manager_Control>(). puntos + 10;

@@ -9,7 +9,7 @@ public class Regalo : MonoBehaviour {
 	Game_Manager_Control gameManagerScript;
 	GameObject objetoPuntos;
 	GameObject objetoExplosion;
-	public float tiempo = 300;
+	public float tiempo = 3;
 	bool hundirMonumento = false;
 	GameObject monumento;
 
@@ -39,7 +39,7 @@ public class Regalo : MonoBehaviour {
                 other.tag = "Untagged";
                 objetoPuntos = Instantiate(puntosSprite, other.transform.position, Quaternion.identity) as GameObject;
                 objetoPuntos.transform.parent = other.transform;
-                objetoPuntos.transform.position = new Vector3(0, 1);
+                objetoPuntos.transform.localPosition = new Vector3(0, 1);
                 Destroy(objetoPuntos, 0.98f);
                 gameManagerScript.puntos = gameManagerScript.puntos + 10;
             }
@@ -50,7 +50,7 @@ public class Regalo : MonoBehaviour {
                 other.tag = "Untagged";
                 objetoPuntos = Instantiate(puntosDoblesSprite, other.transform.position, Quaternion.identity) as GameObject;
                 objetoPuntos.transform.parent = other.transform;
-                objetoPuntos.transform.position = new Vector3(0, 1);
+                objetoPuntos.transform.localPosition = new Vector3(0, 1);
                 Destroy(objetoPuntos, 0.98f);
                 gameManagerScript.puntos = gameManagerScript.puntos + 20;
             }
