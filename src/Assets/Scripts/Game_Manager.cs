@@ -57,7 +57,7 @@ public class Game_Manager : MonoBehaviour {
 								numBonus = Random.Range (0, 10);
 								if (numBonus == 5 && jugador.GetComponent<Player> ().estadosJugador == Player.EstadosJugador.Normal) {
 					
-										GameObject papapa = Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity)as GameObject;
+										Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity);
 								}
 
 						Toca = false;
@@ -75,7 +75,7 @@ public class Game_Manager : MonoBehaviour {
 					if (numBonus == 5 && jugador.GetComponent<Player>().estadosJugador == Player.EstadosJugador.Normal) 
 					{
 						
-						GameObject papapa = Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity) as GameObject;
+						Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity);
 					}
 					
 						Toca = false;
@@ -92,7 +92,7 @@ public class Game_Manager : MonoBehaviour {
 					if (numBonus == 5 && jugador.GetComponent<Player>().estadosJugador == Player.EstadosJugador.Normal) 
 					{
 						
-						GameObject papapa = Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity) as GameObject;
+						Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity);
 					}
 
 						Toca = false;
@@ -108,7 +108,7 @@ public class Game_Manager : MonoBehaviour {
 					if (numBonus == 5 && jugador.GetComponent<Player>().estadosJugador == Player.EstadosJugador.Normal) 
 					{
 						
-						GameObject papapa = Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity) as GameObject;
+						Instantiate (bonusAInstanciar, new Vector3 (transform.position.x + casaSprite.bounds.size.x, 0, 0), Quaternion.identity);
 					}
 
 						Toca = false;
