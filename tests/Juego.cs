@@ -1,4 +1,4 @@
-// The jobs of the game, played from the start through the scene that example/ builds, as a player types them.
+// What the game does, played from the start through the scene that example/ builds, as a player types it.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
